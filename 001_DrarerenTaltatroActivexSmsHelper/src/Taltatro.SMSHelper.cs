@@ -22,7 +22,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
         {
             var c = new Connector();
             var initres = c.Init(apitoken, "SMS");
-            if (initres.ErrorCode != SMS_SERVICE_ERROR_CODES.NOERROR)
+            if (initres.ErrorCode != SMS_SERVICE_ERROR_CODES.NO_ERROR)
                 return $"Error: {(int)initres.ErrorCode} - {initres.ErrorMessage}";
 
             if (string.IsNullOrEmpty(sms_ids))
@@ -45,7 +45,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
             }
 
             var res = c.GetSMSStatus(numIds);
-            if (res.ErrorCode != SMS_SERVICE_ERROR_CODES.NOERROR)
+            if (res.ErrorCode != SMS_SERVICE_ERROR_CODES.NO_ERROR)
                 return $"Error: {(int)res.ErrorCode} - {res.ErrorMessage}";
 
             // Each status becomes one colon-separated record, and the records are joined with '|'.
@@ -105,7 +105,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
             // Unlike CheckSmsStatus, which passes the fixed "SMS", this passes the caller's
             // senderid to Init.
             var initres = c.Init(apitoken, senderid);
-            if (initres.ErrorCode != SMS_SERVICE_ERROR_CODES.NOERROR)
+            if (initres.ErrorCode != SMS_SERVICE_ERROR_CODES.NO_ERROR)
                 return $"Error: {(int)initres.ErrorCode} - {initres.ErrorMessage}";
 
             var jparts = new HttpApiJSMSParts[destinations.Length];
@@ -119,7 +119,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
             }
 
             var res = c.SendSms(jparts, price_category);
-            if (res.ErrorCode != SMS_SERVICE_ERROR_CODES.NOERROR)
+            if (res.ErrorCode != SMS_SERVICE_ERROR_CODES.NO_ERROR)
                 return $"Error: {(int)res.ErrorCode} - {res.ErrorMessage}";
 
             // The OK lines follow the order of SubmitInfo, not the order of the input

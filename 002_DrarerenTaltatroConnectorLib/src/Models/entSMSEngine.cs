@@ -142,6 +142,32 @@ namespace Drareren.Taltatro.ConnectorLib.Models
 
     }
 
+    public class SubmissionInfo
+    {
+        public uint smsid                           { get; set; }
+        public string destination                   { get; set; }
+    }
+
+    public class SmsStatusInfo
+    {
+        public uint sms_id                          { get; set; }
+        public DateTime submitted_on                { get; set; }
+        public DateTime last_status_time            { get; set; }
+        public string recipient                     { get; set; }
+        public DLR_CODES status_code                { get; set; }
+        public string status_txt                    { get; set; }
+        public int sms_qty                          { get; set; }
+        public decimal charge_amount                { get; set; }
+    }
+
+    public class AccountBalanceInfo
+    {
+    }
+
+    public class SMSLogRow
+    {
+    }
+
     public class HttpApiJSMSParts
     {
         public string destination                   { get; set; }
