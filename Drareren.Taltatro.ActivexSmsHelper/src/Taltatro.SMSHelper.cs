@@ -26,13 +26,13 @@ namespace Drareren.Taltatro.ActivexSmsHelper
                 return $"Error: {(int)initres.ErrorCode} - {initres.ErrorMessage}";
 
             if (string.IsNullOrEmpty(sms_ids))
-                return $"Error: {42} - {"Empty sms_ids value"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.SMSIDS_PARAMETER_INVALID} - Empty sms_ids value";
 
             var spl = sms_ids.Split('|');
             // String.Split never returns an empty array, so this check cannot fire; an input like
             // "|" yields two empty entries, which then fail the number parse below.
             if (spl.Length == 0)
-                return $"Error: {42} - {"sms_ids array has no element"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.SMSIDS_PARAMETER_INVALID} - sms_ids array has no element";
 
             var numIds = new uint[spl.Length];
             for (int i = 0, l = spl.Length; i < l; i++)
@@ -41,7 +41,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
                 // made for a partly valid list. Entries with surrounding spaces or a sign such as
                 // "-5" fail here.
                 if (!UInt32.TryParse(spl[i], out numIds[i]))
-                    return $"Error: {42} - {"some of the sms ids are (is) invalid numbers"}";
+                    return $"Error: {(int)SMS_SERVICE_ERROR_CODES.SMSIDS_PARAMETER_INVALID} - some of the sms ids are (is) invalid numbers";
             }
 
             var res = c.GetSMSStatus(numIds);
@@ -54,7 +54,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
             var outres = res.StatusInfo.Select(smsr =>
                 $"{smsr.sms_id}:{smsr.submitted_on.DateTimeToUnix()}:{smsr.last_status_time.DateTimeToUnix()}:{smsr.recipient}:{(uint)smsr.status_code}:{smsr.status_txt}:{smsr.sms_qty}:{Convert.ToString(smsr.charge_amount, CultureInfo.InvariantCulture)}").ToArray();
 
-            return (string.Join("|", outres));
+            return string.Join("|", outres);
         }
 
         public string SendSingleSms(string apitoken, string senderid, string destination, string message, int price_category = 0)
@@ -65,13 +65,13 @@ namespace Drareren.Taltatro.ActivexSmsHelper
         public string SendMultiSms(string apitoken, string senderid, string destinations, string messages, int price_category = 0)
         {
             if ((destinations == null) || (messages == null))
-                return $"Error: {4003} - {"destination array or messages array is null"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.ERROR_DEST_MSG_NULL} - destination array or messages array is null";
 
             var destSpl = destinations.Split('|');
             var messSpl = messages.Split('|');
 
             if ((destSpl.Length == 0) || (messSpl.Length == 0))
-                return $"Error: {4004} - {"destination array or messages array has no elements"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.ERROR_DEST_MSG_COUNT_ZERO} - destination array or messages array has no elements";
 
             string[] mesToSend;
             // A single message paired with several numbers is copied once per number; for example
@@ -96,10 +96,10 @@ namespace Drareren.Taltatro.ActivexSmsHelper
             // Repeats the null check because SendSingleSms passes arrays built from possibly null
             // arguments, and those arrays are never null themselves.
             if ((destinations == null) || (messages == null))
-                return $"Error: {4003} - {"destination array or messages array is null"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.ERROR_DEST_MSG_NULL} - destination array or messages array is null";
 
             if (destinations.Length != messages.Length)
-                return $"Error: {4002} - {"destination array does not have the same number of elements as messages array"}";
+                return $"Error: {(int)SMS_SERVICE_ERROR_CODES.ERROR_DEST_MSG_COUNT_MISMATCH} - destination array does not have the same number of elements as messages array";
 
             var c = new Connector();
             // Unlike CheckSmsStatus, which passes the fixed "SMS", this passes the caller's
@@ -130,7 +130,7 @@ namespace Drareren.Taltatro.ActivexSmsHelper
                 acres[i] = $"OK ID:{res.SubmitInfo[i].smsid} - Num:{res.SubmitInfo[i].destination}";
             }
 
-            return (string.Join("|", acres));
+            return string.Join("|", acres);
         }
 
 
